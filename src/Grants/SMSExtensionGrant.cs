@@ -70,7 +70,7 @@ namespace QuaviNia.XTime.Site.Grants
                     }));
                 }
             }
-            catch (System.Exception ex)
+            catch (global::System.Exception ex)
             {
                 return new ForbidResult(
                     new[] { OpenIddictServerAspNetCoreDefaults.AuthenticationScheme },

@@ -1,0 +1,5 @@
+namespace QuaviNia.XTime.Site.Localization;
+
+public class SiteResource
+{
+}
