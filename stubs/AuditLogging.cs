@@ -167,7 +167,7 @@ namespace Volo.Abp.Auditing
                 Url = httpContext.Request.Path + httpContext.Request.QueryString,
                 Exceptions = exception?.ToString(),
                 CorrelationId = httpContext.TraceIdentifier,
-                HttpStatusCode = exception != null && !executed.ExceptionHandled ? 500 : httpContext.Response.StatusCode
+                HttpStatusCode = executed.Exception != null && !executed.ExceptionHandled ? 500 : httpContext.Response.StatusCode
             }).ConfigureAwait(false);
         }
     }
