@@ -131,13 +131,17 @@ public abstract class SiteTestBase
 
     /// <summary>
     /// The admin CRUD job of one resource: create, read back by id and in the page found by
-    /// pageQuery, update, and (with delete) delete, after which the id is not found.
+    /// pageQuery (where the resource has a page), update, and (with delete) delete, after which the id is not found.
     /// </summary>
     protected async Task<string> CrudAsync(string url, object create, object update, string pageQuery, bool delete = false)
     {
         var id = (string)(await PostAsync(url, create))["id"];
         Assert.Equal(id, (string)(await GetAsync($"{url}/{id}"))["id"]);
-        Assert.Contains((await GetAsync($"{url}/page?{pageQuery}"))["items"]!.AsArray(), x => (string)x["id"] == id);
+        if (pageQuery != null)
+        {
+            Assert.Contains((await GetAsync($"{url}/page?{pageQuery}"))["items"]!.AsArray(), x => (string)x["id"] == id);
+        }
+
         Assert.Equal(id, (string)(await PutAsync($"{url}/{id}", update))["id"]);
         var read = await GetAsync($"{url}/{id}");
         foreach (var property in JsonSerializer.SerializeToNode(update)!.AsObject())
