@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
 using Microsoft.EntityFrameworkCore;
 using QuaviNia.XTime.Site.Advert;
 using QuaviNia.XTime.Site.Application;
@@ -47,6 +51,12 @@ public class SiteDbContext : DbContext, IAuditLoggingDbContext
     public SiteDbContext(DbContextOptions<SiteDbContext> options)
         : base(options)
     {
+    }
+
+    /// <summary>The names of the user's roles.</summary>
+    public Task<List<string>> GetRoleNamesAsync(Guid userId)
+    {
+        return UserRoles.Where(x => x.UserId == userId).Join(Roles, x => x.RoleId, x => x.Id, (_, role) => role.Name).ToListAsync();
     }
 
     protected override void OnModelCreating(ModelBuilder modelBuilder)

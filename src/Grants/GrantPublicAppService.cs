@@ -73,8 +73,7 @@ public class GrantPublicAppService : IGrantPublicAppService, ITransientDependenc
             identity.AddClaim(new Claim(Claims.PhoneNumber, user.PhoneNumber));
         }
 
-        var roles = await _dbContext.UserRoles.Where(x => x.UserId == user.Id)
-            .Join(_dbContext.Roles, x => x.RoleId, x => x.Id, (_, role) => role.Name).ToListAsync().ConfigureAwait(false);
+        var roles = await _dbContext.GetRoleNamesAsync(user.Id).ConfigureAwait(false);
         identity.AddClaims(roles.Select(role => new Claim(Claims.Role, role)));
         return new ClaimsPrincipal(identity);
     }

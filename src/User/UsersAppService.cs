@@ -1,4 +1,3 @@
-using System.Linq;
 using System.Threading.Tasks;
 using Mapster;
 using Microsoft.EntityFrameworkCore;
@@ -33,8 +32,7 @@ public class UsersAppService : SiteAppService, IUsersAppService, ITransientDepen
     {
         var user = await FindEntityAsync<IdentityUser>(_currentUser.Id.GetValueOrDefault()).ConfigureAwait(false);
         var currentUser = user.Adapt<CurrentUserDto>();
-        currentUser.Roles = await DbContext.UserRoles.Where(x => x.UserId == user.Id)
-            .Join(DbContext.Roles, x => x.RoleId, x => x.Id, (_, role) => role.Name).ToListAsync().ConfigureAwait(false);
+        currentUser.Roles = await DbContext.GetRoleNamesAsync(user.Id).ConfigureAwait(false);
         return currentUser;
     }
 
