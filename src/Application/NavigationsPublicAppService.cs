@@ -23,6 +23,7 @@ public class NavigationsPublicAppService : ReadOnlyAppService<Navigations, Navig
 
     protected override IQueryable<Navigations> Filter(IQueryable<Navigations> query, NavigationsPageRequestDto input)
     {
-        return query.Where(x => x.SiteId == input.SiteId).WhereIf(input.ParentId.HasValue, x => x.ParentId == input.ParentId);
+        return query.Where(x => x.SiteId == input.SiteId).WhereIf(input.ParentId.HasValue, x => x.ParentId == input.ParentId)
+            .WhereIf(!string.IsNullOrEmpty(input.Name), x => x.Name.Contains(input.Name));
     }
 }

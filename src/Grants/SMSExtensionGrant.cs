@@ -53,6 +53,7 @@ namespace QuaviNia.XTime.Site.Grants
                     // same scopes so the token's audience matches what was asked for.
                     principal.SetScopes(context.Request.GetScopes());
                     principal.SetResources(await GetResourcesAsync(context.Request.GetScopes()).ConfigureAwait(false));
+                    await OpenIddictClaimsPrincipalManager.HandleAsync(context.Request, principal).ConfigureAwait(false);
 
                     // Signing in under the OpenIddict scheme is what makes the server issue the
                     // token.

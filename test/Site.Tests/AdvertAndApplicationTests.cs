@@ -106,6 +106,7 @@ public class AdvertAndApplicationTests : SiteTestBase
         Assert.Equal(second, (string)list!.AsArray().Single(x => (string)x["id"] == child)!["parentId"]);
         Assert.Equal(second, (string)(await GetAsync("api/site/host/navigations/list"))!.AsArray().Single(x => (string)x["id"] == child)!["parentId"]);
         await SendAsync(System.Net.Http.HttpMethod.Put, $"api/site/host/navigations/parent/{second}", new { parentId = child }, HttpStatusCode.Forbidden);
+        Assert.Null((string)(await PutAsync($"api/site/host/navigations/{first}", new { name = "Move A", parentId = first }))["parentId"]);
     }
 
     [Fact]

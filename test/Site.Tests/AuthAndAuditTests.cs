@@ -41,5 +41,6 @@ public class AuthAndAuditTests : SiteTestBase
 
         var userToken = await SmsTokenAsync("13900000001");
         await GetAsync("api/system/admin/audit-logs/page", token: userToken, expected: HttpStatusCode.Forbidden);
+        await GetAsync("api/system/admin/audit-logs/page", token: await SmsTokenAsync(AdminPhone));
     }
 }

@@ -4,8 +4,6 @@ namespace QuaviNia.XTime.Site.Application.Admin.Dtos
 {
     public class NavigationsUpdateDto
     {
-        public Guid? ParentId { get; set; }
-
         public string Name { get; set; }
 
         public string Url { get; set; }
@@ -17,6 +15,8 @@ namespace QuaviNia.XTime.Site.Application.Admin.Dtos
     public class NavigationsCreateDto : NavigationsUpdateDto
     {
         public Guid? SiteId { get; set; }
+
+        public Guid? ParentId { get; set; }
     }
 
     public class NavigationsDto : NavigationsCreateDto
