@@ -33,7 +33,7 @@ namespace QuaviNia.XTime.Site.Common
         /// 获取当前登录人神秘代码
         /// </summary>
         [HttpGet]
-        [Route("current-user")]
+        [Route("current-user", Order = 1)]
         public virtual async Task<ResponseData<MysteryCodesDto>> GetCurrentUserCodeAsync()
         {
             return await _mysteryCodesAppService.GetCurrentUserCodeAsync().ConfigureAwait(false);

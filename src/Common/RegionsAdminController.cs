@@ -1,3 +1,4 @@
+using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Volo.Abp;
 using QuaviNia.XTime.Site.Common.Admin;
@@ -8,11 +9,12 @@ using System.Collections.Generic;
 namespace QuaviNia.XTime.Site.Common
 {
     /// <summary>
-    /// Has no Authorize attribute and no SiteController base, so it is reachable the same way as
-    /// the public regions controller.
+    /// Has no SiteController base; the class policy keeps it to admins, unlike the public regions
+    /// controller.
     /// </summary>
     [RemoteService(IsEnabled = true, Name = "Site")]
     [Area("site")]
+    [Authorize("Site.Admin.Regions")]
     [Route("api/site/admin/regions")]
     public class RegionsAdminController
     {

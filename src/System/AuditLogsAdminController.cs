@@ -33,7 +33,7 @@ namespace QuaviNia.XTime.Site.System
                 maxResultCount: input.PageSize,
                 skipCount: input.GetSkipCount(),
                 startTime: input.StartTime?.Date ?? null,
-                endTime: input.EndTime?.Date ?? null,
+                endTime: input.EndTime,
                 httpMethod: input.HttpMethod,
                 url: input.Url,
                 userId: input.UserId,
@@ -49,7 +49,7 @@ namespace QuaviNia.XTime.Site.System
 
             var totalCount = await _auditLogRepository.GetCountAsync(
                 startTime: input.StartTime?.Date ?? null,
-                endTime: input.EndTime?.Date ?? null,
+                endTime: input.EndTime,
                 httpMethod: input.HttpMethod,
                 url: input.Url,
                 userId: input.UserId,

@@ -1,3 +1,4 @@
+using System;
 using System.Net;
 using System.Threading.Tasks;
 using Xunit;
@@ -37,6 +38,7 @@ public class AuthAndAuditTests : SiteTestBase
         Assert.Equal("admin", (string)log["userName"]);
         Assert.Equal(403, (int)log["httpStatusCode"]);
         Assert.Contains("UserFriendlyException", (string)log["exceptions"]);
+        Assert.True((long)(await GetAsync($"api/system/admin/audit-logs/page?EndTime={DateTime.Today.AddDays(1).AddSeconds(-1):s}"))["totalCount"] >= 1);
         Assert.All((await GetAsync("api/system/admin/audit-logs/page?PageSize=50&HasException=false"))["items"]!.AsArray(), x => Assert.Null((string)x["exceptions"]));
 
         var userToken = await SmsTokenAsync("13900000001");

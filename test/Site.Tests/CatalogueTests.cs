@@ -79,7 +79,8 @@ public class CatalogueTests : SiteTestBase
 
         var cities = await GetAsync($"api/site/public/regions/list?ParentId={province.Id}", token: string.Empty);
         Assert.Equal(new[] { "Ningbo", "Hangzhou" }, cities!.AsArray().Select(x => (string)x["name"]));
-        Assert.Contains((await GetAsync("api/site/admin/regions/list", token: string.Empty))!.AsArray(), x => (string)x["name"] == "Zhejiang");
+        Assert.Contains((await GetAsync("api/site/admin/regions/list"))!.AsArray(), x => (string)x["name"] == "Zhejiang");
+        await GetAsync("api/site/admin/regions/list", token: string.Empty, expected: HttpStatusCode.Unauthorized);
     }
 
     [Fact]
