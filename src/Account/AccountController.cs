@@ -20,9 +20,9 @@ namespace QuaviNia.XTime.Site.Account
     public class AccountController : SiteController
     {
         private readonly IAccountsAppService _accountAppService;
-        public AccountController(IAccountsAppService usersAppService)
+        public AccountController(IAccountsAppService accountAppService)
         {
-            _accountAppService = usersAppService;
+            _accountAppService = accountAppService;
         }
 
         /// <summary>

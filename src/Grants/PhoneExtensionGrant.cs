@@ -38,9 +38,9 @@ namespace QuaviNia.XTime.Site.Grants
         {
             // Request may be null, giving a null string, which the empty check below rejects along
             // with blank values.
-            var log = context.Request?["phone"].ToString();
+            var phone = context.Request?["phone"].ToString();
             var password = context.Request?["password"].ToString();
-            if (string.IsNullOrEmpty(log) || string.IsNullOrEmpty(password))
+            if (string.IsNullOrEmpty(phone) || string.IsNullOrEmpty(password))
             {
                 return Forbid(
                     authenticationSchemes: OpenIddictServerAspNetCoreDefaults.AuthenticationScheme,
@@ -52,7 +52,7 @@ namespace QuaviNia.XTime.Site.Grants
 
             // A null user means the credentials were not accepted; any other value goes on to
             // sign-in.
-            var user =  await _grantPublicAppService.LoginByPhonePassword(log,password).ConfigureAwait(false);
+            var user =  await _grantPublicAppService.LoginByPhonePassword(phone,password).ConfigureAwait(false);
             if (user != null)
             {
                 var claimsPrincipal = await _grantPublicAppService.CreateUserPrincipal(user, "USLOGININFO").ConfigureAwait(false);

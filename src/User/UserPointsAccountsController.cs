@@ -15,18 +15,18 @@ namespace QuaviNia.XTime.Site.User
     [Authorize]
     public class UserPointsAccountsController : SiteController
     {
-        private readonly IUserPointsAccountsAppService _userAddressesAppService;
+        private readonly IUserPointsAccountsAppService _userPointsAccountsAppService;
 
-        public UserPointsAccountsController(IUserPointsAccountsAppService userAddressesAppService)
+        public UserPointsAccountsController(IUserPointsAccountsAppService userPointsAccountsAppService)
         {
-            _userAddressesAppService= userAddressesAppService;
+            _userPointsAccountsAppService= userPointsAccountsAppService;
         }
 
         [Route("current-user")]
         [HttpGet]
         public virtual async Task<UserPointsAccountsDto> SelectCurrentAsync()
         {
-            return await _userAddressesAppService.SelectCurrentAsync().ConfigureAwait(false);
+            return await _userPointsAccountsAppService.SelectCurrentAsync().ConfigureAwait(false);
         }
     }
 }
