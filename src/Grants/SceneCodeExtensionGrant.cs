@@ -84,10 +84,9 @@ namespace QuaviNia.XTime.Site.Grants
                   }));
             }
 
-            var configList = new List<MysteryCodesConfigDto>();
             // If Config holds the text "null", this gives null and FirstOrDefault below throws
             // instead of returning Forbid.
-            configList = JsonHelper.Deserialize<List<MysteryCodesConfigDto>>(cacheItem.Config);
+            var configList = JsonHelper.Deserialize<List<MysteryCodesConfigDto>>(cacheItem.Config);
 
             // Only the first pair with the key "UserId" is used; later duplicates are ignored.
             var config = configList.FirstOrDefault(x => x.Key == "UserId");

@@ -38,9 +38,9 @@ public class WeChatMiniProgramTokenExtensionGrant : AbpOpenIdDictControllerBase,
         try
         {
             var userResponseData = await _grantPublicAppService.GetUserForWeiChat(client_id,clientId,inviter, code).ConfigureAwait(false);
-            // Any status other than 10000000 counts as failure, and the service message is sent
+            // Any status other than SuccessStatus counts as failure, and the service message is sent
             // back to the client in the error description.
-            if ((int)userResponseData.Status != 10000000)
+            if (userResponseData.Status != ResponseData<IdentityUser>.SuccessStatus)
             {
                 return Forbid(properties: new AuthenticationProperties(new Dictionary<string, string>
                 {

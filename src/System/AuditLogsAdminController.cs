@@ -27,12 +27,11 @@ namespace QuaviNia.XTime.Site.System
         [Route("page")]
         public async Task<PagedResultDto<AuditLogPageResponse>> GetListAsync(AuditLogPageRequest input)
         {
-            var response = new PagedResultDto<AuditLogPageResponse>();
             var logResponse = await _auditLogRepository.GetListAsync(
                 sorting: input.Sorting,
                 maxResultCount: input.PageSize,
                 skipCount: input.GetSkipCount(),
-                startTime: input.StartTime?.Date ?? null,
+                startTime: input.StartTime?.Date,
                 endTime: input.EndTime,
                 httpMethod: input.HttpMethod,
                 url: input.Url,
@@ -48,7 +47,7 @@ namespace QuaviNia.XTime.Site.System
             );
 
             var totalCount = await _auditLogRepository.GetCountAsync(
-                startTime: input.StartTime?.Date ?? null,
+                startTime: input.StartTime?.Date,
                 endTime: input.EndTime,
                 httpMethod: input.HttpMethod,
                 url: input.Url,
@@ -62,12 +61,10 @@ namespace QuaviNia.XTime.Site.System
                 httpStatusCode: input.HttpStatusCode
             );
 
-            response = new PagedResultDto<AuditLogPageResponse>(
+            return new PagedResultDto<AuditLogPageResponse>(
                 totalCount: totalCount,
                 items: ObjectMapper.Map<List<AuditLog>, List<AuditLogPageResponse>>(logResponse)
                 );
-
-            return response;
         }
     }
 }
